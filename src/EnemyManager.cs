@@ -64,6 +64,7 @@ public class EnemyManager : MonoBehaviour
 
 		profilePic = transform.Find("bg").transform.Find("ProfilePic").GetComponent<Image>();
 		profilePic.sprite = profileArray[Random.Range(0, profileArray.Length)];
+		au = GetComponent<AudioSource>();
 
 	    ps.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(startPosPs,6);
 	}

@@ -123,9 +123,9 @@ public class SheepController : MonoBehaviour
                     if (isLast && gameObject.tag == "sEnemy")
                     {
 
-                        if (GameObject.Find("NiceUi1"))
+                        if (GameObject.Find("NiceUi2"))
                         {
-							Destroy(GameObject.Find("NiceUi1"));
+							Destroy(GameObject.Find("NiceUi2"));
                         }
                         transform.parent.GetComponent<BattleManager>().ResteWeight();
                     }
@@ -135,9 +135,9 @@ public class SheepController : MonoBehaviour
                     FindObjectOfType<GlobalValue>().isfullw3 = false;
                     if (isLast && gameObject.tag == "sEnemy")
                     {
-                        if (GameObject.Find("NiceUi1"))
+                        if (GameObject.Find("NiceUi3"))
                         {
-							Destroy(GameObject.Find("NiceUi1"));
+							Destroy(GameObject.Find("NiceUi3"));
                         }
                         transform.parent.GetComponent<BattleManager>().ResteWeight();
                     }
@@ -148,9 +148,9 @@ public class SheepController : MonoBehaviour
                     if (isLast && gameObject.tag == "sEnemy")
                     {
 
-                        if (GameObject.Find("NiceUi1"))
+                        if (GameObject.Find("NiceUi4"))
                         {
-							Destroy(GameObject.Find("NiceUi1"));
+							Destroy(GameObject.Find("NiceUi4"));
                         }
                         transform.parent.GetComponent<BattleManager>().ResteWeight();
                     }
@@ -160,9 +160,9 @@ public class SheepController : MonoBehaviour
                     FindObjectOfType<GlobalValue>().isfullw5 = false;
                     if (isLast && gameObject.tag == "sEnemy")
                     {
-						if (GameObject.Find("NiceUi1"))
+						if (GameObject.Find("NiceUi5"))
 						{
-							Destroy(GameObject.Find("NiceUi1"));
+							Destroy(GameObject.Find("NiceUi5"));
 						}
 						transform.parent.GetComponent<BattleManager>().ResteWeight();
                     }

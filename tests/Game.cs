@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -58,5 +59,11 @@ static class Game
 	public static Transform Lane(int i)
 	{
 		return GameObject.Find("Shine" + i).transform.GetChild(1);
+	}
+
+	// The first sheep of a side, Player or Enemy, in lane i, whether in play yet or not.
+	public static GameObject Sheep(int i, string side)
+	{
+		return Enumerable.Range(0, Lane(i).childCount).Select(c => Lane(i).GetChild(c).gameObject).FirstOrDefault(g => g.tag.EndsWith(side));
 	}
 }

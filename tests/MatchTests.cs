@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -9,12 +8,6 @@ public class MatchTests
 	static Animator Shine(string container, int lane)
 	{
 		return GameObject.Find(container).transform.GetChild(0).GetChild(lane - 1).GetComponent<Animator>();
-	}
-
-	// The first sheep of a side, Player or Enemy, in a lane, whether in play yet or not.
-	static GameObject Sheep(int lane, string side)
-	{
-		return Enumerable.Range(0, Game.Lane(lane).childCount).Select(i => Game.Lane(lane).GetChild(i).gameObject).FirstOrDefault(g => g.tag.EndsWith(side));
 	}
 
 	[Fact]
@@ -38,9 +31,9 @@ public class MatchTests
 		Transform hint = GameObject.Find("PlayerSheepContainer").transform.GetChild(0);
 		Assert.Equal(new Vector2(115, -485).ToString(), hint.GetComponent<RectTransform>().anchoredPosition.ToString());
 		Assert.Equal("a", GameObject.Find("Shine4").transform.GetChild(0).GetComponent<Animator>().trigger);
-		Assert.Null(Sheep(4, "Player"));
+		Assert.Null(Game.Sheep(4, "Player"));
 		Game.Run("wait 4");
-		Assert.NotNull(Sheep(4, "Player"));
+		Assert.NotNull(Game.Sheep(4, "Player"));
 		Assert.True(hint == null);
 	}
 
@@ -56,7 +49,7 @@ public class MatchTests
 		string kind = first.transform.GetChild(2).GetComponent<Image>().sprite.name;
 
 		Game.Run("tap 236 0");
-		GameObject sheep = Sheep(5, "Player");
+		GameObject sheep = Game.Sheep(5, "Player");
 		Assert.Equal(float.Parse(kind) * 10, sheep.GetComponent<Rigidbody2D>().mass);
 		Assert.Equal(-530, sheep.GetComponent<RectTransform>().anchoredPosition.y);
 		Assert.True(first == null);
@@ -78,7 +71,7 @@ public class MatchTests
 		Game.Find<GlobalValue>().isfullw2 = true;
 		Game.Run("tap -114 0", "wait 4.5");
 		Assert.Equal("Disable", Shine("PlayerShineContainer", 2).trigger);
-		Assert.Null(Sheep(2, "Player"));
+		Assert.Null(Game.Sheep(2, "Player"));
 		Assert.Equal(0, GameObject.Find("PlayerSheepContainer").transform.childCount);
 	}
 
@@ -89,9 +82,9 @@ public class MatchTests
 		EnemyManager enemy = Game.Find<EnemyManager>();
 		GameObject creator = enemy.creator1;
 		Game.Run("tap 5 0", "wait 3.8");
-		Assert.Null(Sheep(3, "Enemy"));
+		Assert.Null(Game.Sheep(3, "Enemy"));
 		Game.Run("wait 0.3");
-		GameObject sheep = Sheep(3, "Enemy");
+		GameObject sheep = Game.Sheep(3, "Enemy");
 		Assert.InRange(sheep.GetComponent<RectTransform>().anchoredPosition.y, 480, 490);
 		Assert.Equal("hit", Shine("EnemyShineContainer", 3).trigger);
 		Assert.True(creator == null);
@@ -106,10 +99,10 @@ public class MatchTests
 		lanes.isfullb1 = lanes.isfullb2 = lanes.isfullb4 = lanes.isfullb5 = true;
 		// Charged about 3.85 s after the tap.
 		Game.Run("tap -232 0", "wait 4.7");
-		Assert.Null(Sheep(1, "Enemy"));
-		Assert.Null(Sheep(3, "Enemy"));
+		Assert.Null(Game.Sheep(1, "Enemy"));
+		Assert.Null(Game.Sheep(3, "Enemy"));
 		Game.Run("wait 3.4");
-		Assert.NotNull(Sheep(3, "Enemy"));
+		Assert.NotNull(Game.Sheep(3, "Enemy"));
 		Assert.Equal("hit", Shine("EnemyShineContainer", 3).trigger);
 	}
 
@@ -127,7 +120,7 @@ public class MatchTests
 
 		Game.Run("tap 5 0", "wait 5", "key escape");
 		Assert.Equal(GameManager.State.Pause, GameManager.mystate);
-		RectTransform sheep = Sheep(3, "Player").GetComponent<RectTransform>();
+		RectTransform sheep = Game.Sheep(3, "Player").GetComponent<RectTransform>();
 		float y = sheep.anchoredPosition.y;
 		Game.Run("wait 1");
 		Assert.Equal(y, sheep.anchoredPosition.y);
@@ -154,12 +147,12 @@ public class MatchTests
 	{
 		Game.Match();
 		Game.Run("tap 5 0", "wait 4.5", "click OnPauseClick", "click OnHomeClick", "wait 0.4");
-		Assert.Equal(RigidbodyConstraints2D.FreezeAll, Sheep(3, "Player").GetComponent<Rigidbody2D>().constraints);
+		Assert.Equal(RigidbodyConstraints2D.FreezeAll, Game.Sheep(3, "Player").GetComponent<Rigidbody2D>().constraints);
 		Game.Run("wait 0.2");
 		Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 
 		Game.Run("click OnPlay", "wait 0.6", "tap 5 0", "wait 4.5", "click OnBackClick", "wait 0.4");
-		Assert.Equal(RigidbodyConstraints2D.FreezeAll, Sheep(3, "Player").GetComponent<Rigidbody2D>().constraints);
+		Assert.Equal(RigidbodyConstraints2D.FreezeAll, Game.Sheep(3, "Player").GetComponent<Rigidbody2D>().constraints);
 		Game.Run("wait 0.2");
 		Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 	}
