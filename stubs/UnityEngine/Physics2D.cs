@@ -114,7 +114,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			foreach (var (a, b) in touching.Where(p => !now.Contains(p) && p.Item1 && p.Item2 && colliders.Contains(p.Item1) && colliders.Contains(p.Item2)))
+			foreach (var (a, b) in touching.Where(p => !now.Contains(p) && colliders.Contains(p.Item1) && colliders.Contains(p.Item2)))
 			{
 				if (a.isTrigger || b.isTrigger)
 				{
