@@ -32,10 +32,7 @@ namespace UnityEngine
 			Time.deltaTime = dt * Time.timeScale;
 			Time.now += Time.deltaTime;
 			frames++;
-			foreach (GameObject g in roots.ToList())
-			{
-				Wake(g);
-			}
+			roots.ToList().ForEach(Wake);
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
 			{
 				b.started = true;
@@ -79,10 +76,7 @@ namespace UnityEngine
 				routines.Clear();
 				destroys.Clear();
 				scenes[loaded]();
-				foreach (GameObject g in roots.ToList())
-				{
-					Wake(g);
-				}
+				roots.ToList().ForEach(Wake);
 			}
 		}
 
