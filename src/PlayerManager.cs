@@ -359,11 +359,11 @@ public class PlayerManager : MonoBehaviour
 		creator3.transform.SetParent (parentCreator.transform);
 		creator3.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0f, startPos);
 		creator3.transform.localScale = new Vector2 (0f, 0f);
-		// The alpha trackers restart from each creator's current alpha, so the fades continue
-		// smoothly from where they are.
-		f1=creator1.GetComponent<Image> ().color.a;
-		f2=creator2.GetComponent<Image> ().color.a;
-		f3=creator3.GetComponent<Image>().color.a;
+		// The alpha trackers restart from each creator's current alpha, taken to the 0-255 scale of
+		// the slot targets, so the fades continue smoothly from where they are.
+		f1=creator1.GetComponent<Image> ().color.a*255;
+		f2=creator2.GetComponent<Image> ().color.a*255;
+		f3=creator3.GetComponent<Image>().color.a*255;
 		current = null;
 	}
 

@@ -52,6 +52,9 @@ public class MatchTests
 		GameObject sheep = Game.Sheep(5, "Player");
 		Assert.Equal(float.Parse(kind) * 10, sheep.GetComponent<Rigidbody2D>().mass);
 		Assert.Equal(-530, sheep.GetComponent<RectTransform>().anchoredPosition.y);
+		// Each fade goes on from the alpha the creator had in its last slot.
+		Assert.InRange(player.creator1.GetComponent<Image>().color.a, 190 / 255f, 1);
+		Assert.InRange(player.creator2.GetComponent<Image>().color.a, 150 / 255f, 190 / 255f);
 		Assert.True(first == null);
 		Assert.Same(second, player.creator1);
 		Assert.Same(third, player.creator2);
