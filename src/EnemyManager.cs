@@ -276,6 +276,14 @@ public class EnemyManager : MonoBehaviour
 	}
 	void CreatorUpdate()
 	{
+		GlobalValue lanes = FindObjectOfType<GlobalValue>();
+		// With no lane chosen and all five lanes full, the charged sheep is held and offered again
+		// 1 to 4 seconds later.
+		if (createPos.x == 0 && lanes.isfullb1 && lanes.isfullb2 && lanes.isfullb3 && lanes.isfullb4 && lanes.isfullb5)
+		{
+			StartCoroutine(CreatorUpdateCo(Random.Range(1.0f, 4.0f)));
+			return;
+		}
 
 		// Both flags are cleared first so the delayed coroutine cannot spawn a second sheep from
 		// the same charge.
@@ -374,8 +382,8 @@ public class EnemyManager : MonoBehaviour
 			// Children 5 to 9 of BattleField are taken to be the five lanes; Random.Range with
 			// ints leaves out the upper bound.
 			createPos = GameObject.Find("BattleField").transform.GetChild(Random.Range(5, 10)).gameObject.GetComponent<RectTransform>().anchoredPosition;
-			// Keeps redrawing while the drawn lane is full; if all five lanes are full this loop
-			// never ends.
+			// Keeps redrawing while the drawn lane is full; CreatorUpdate holds the sheep while all
+			// five are full, so a free lane is always drawn.
 			while ((int)createPos.x == -232 && FindObjectOfType<GlobalValue>().isfullb1 ||
 				(int)createPos.x == -114 && FindObjectOfType<GlobalValue>().isfullb2 ||
 				(int)createPos.x == 5 && FindObjectOfType<GlobalValue>().isfullb3 || 

@@ -110,6 +110,19 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void WithAllFiveLanesFullTheOpponentHoldsItsSheepUntilOneFrees()
+	{
+		Game.Match();
+		GlobalValue lanes = Game.Find<GlobalValue>();
+		lanes.isfullb1 = lanes.isfullb2 = lanes.isfullb3 = lanes.isfullb4 = lanes.isfullb5 = true;
+		Game.Run("tap -232 0", "wait 8.1");
+		Assert.DoesNotContain(Object.FindObjectsOfType<SheepController>(), s => s.tag.EndsWith("Enemy"));
+		lanes.isfullb5 = false;
+		Game.Run("wait 4.1");
+		Assert.NotNull(Game.Sheep(5, "Enemy"));
+	}
+
+	[Fact]
 	public void PauseStopsTimeAndResumesToTheStateBeforeIt()
 	{
 		Game.Match();
