@@ -289,7 +289,7 @@ public class EnemyManager : MonoBehaviour
 		// the same charge.
 		isHited = false;
 		isReadySheep = false;
-		GameObject battleSheep = (GameObject)(Instantiate(current));
+		GameObject battleSheep = Instantiate(current);
 		// When no lane was set, every branch here ends the same way, picking a random free lane.
 		if (createPos.x == 0)
 		{
@@ -450,7 +450,7 @@ public class EnemyManager : MonoBehaviour
 			lifeRed.GetComponent<Animator>().enabled = true;
 		}
 
-		GameObject lifeHuntingTxt = (GameObject)((Instantiate(Resources.Load("LifeText"))) as GameObject);
+		GameObject lifeHuntingTxt = Instantiate(Resources.Load("LifeText")) as GameObject;
 		lifeHuntingTxt.transform.SetParent(transform.Find("bg").transform);
 		lifeHuntingTxt.transform.localScale = Vector3.one;
 		lifeHuntingTxt.GetComponent<Text>().text = "-" + mass.ToString();

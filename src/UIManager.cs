@@ -110,7 +110,7 @@ public class UIManager : MonoBehaviour
 
     public void OnEmojiShow(int index)
     {
-        GameObject emoji = Instantiate(emojiPrefab) as GameObject;
+        GameObject emoji = Instantiate(emojiPrefab);
         emoji.GetComponent<Image>().sprite = emojiSprite[index];
         emoji.transform.SetParent(emojiParent.transform);
         emoji.transform.localScale = Vector3.one;
