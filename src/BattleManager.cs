@@ -150,7 +150,7 @@ public class BattleManager : MonoBehaviour {
         }
     }
 
-    public void ResteWeight()
+    public void ResetWeight()
     {
         // Removing the panel lets a new one be built at the next six hits.
         whiteSheepWeight = 0;

@@ -114,7 +114,7 @@ public class SheepController : MonoBehaviour
                         {
 							Destroy(GameObject.Find("NiceUi1"));
                         }
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
                 else if (transform.parent.transform.parent.name == "Shine2")
@@ -127,7 +127,7 @@ public class SheepController : MonoBehaviour
                         {
 							Destroy(GameObject.Find("NiceUi2"));
                         }
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
                 else if (transform.parent.transform.parent.name == "Shine3")
@@ -139,7 +139,7 @@ public class SheepController : MonoBehaviour
                         {
 							Destroy(GameObject.Find("NiceUi3"));
                         }
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
                 else if (transform.parent.transform.parent.name == "Shine4")
@@ -152,7 +152,7 @@ public class SheepController : MonoBehaviour
                         {
 							Destroy(GameObject.Find("NiceUi4"));
                         }
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
                 else if (transform.parent.transform.parent.name == "Shine5")
@@ -164,7 +164,7 @@ public class SheepController : MonoBehaviour
 						{
 							Destroy(GameObject.Find("NiceUi5"));
 						}
-						transform.parent.GetComponent<BattleManager>().ResteWeight();
+						transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
 
@@ -197,7 +197,7 @@ public class SheepController : MonoBehaviour
                         {
 							Destroy(GameObject.Find("NiceUi1"));
                         }
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
                 else if (transform.parent.transform.parent.name == "Shine2")
@@ -207,7 +207,7 @@ public class SheepController : MonoBehaviour
                     {
                         if (GameObject.Find("NiceUi2") && isLast)
                             Destroy(GameObject.Find("NiceUi2"));
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
                 else if (transform.parent.transform.parent.name == "Shine3")
@@ -217,7 +217,7 @@ public class SheepController : MonoBehaviour
                     {
                         if (GameObject.Find("NiceUi3") && isLast)
                             Destroy(GameObject.Find("NiceUi3"));
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
                 else if (transform.parent.transform.parent.name == "Shine4")
@@ -227,7 +227,7 @@ public class SheepController : MonoBehaviour
                     {
                         if (GameObject.Find("NiceUi4") && isLast)
                             Destroy(GameObject.Find("NiceUi4"));
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
                 else if (transform.parent.transform.parent.name == "Shine5")
@@ -237,7 +237,7 @@ public class SheepController : MonoBehaviour
                     {
                         if (GameObject.Find("NiceUi5") && isLast)
                             Destroy(GameObject.Find("NiceUi5"));
-                        transform.parent.GetComponent<BattleManager>().ResteWeight();
+                        transform.parent.GetComponent<BattleManager>().ResetWeight();
                     }
                 }
 

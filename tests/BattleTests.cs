@@ -76,7 +76,7 @@ public class BattleTests
 		battle.CheckForWeight("white", 10, sheep[2]);
 		Assert.Equal("20", panel.GetChild(1).GetComponent<Text>().text);
 
-		battle.ResteWeight();
+		battle.ResetWeight();
 		Game.Run("wait 0.1");
 		Assert.Equal((0f, 0f), (battle.whiteSheepWeight, battle.blackSheepWeight));
 		Assert.True(panel == null);
