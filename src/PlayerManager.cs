@@ -46,7 +46,7 @@ public class PlayerManager : MonoBehaviour
 	float lifeValue;
 	Image profilePic;
 	public Sprite[] profileArray;
-	float f1,f2,f3;
+	float currentAlpha1,currentAlpha2,currentAlpha3;
 	AudioSource au;
 	public AudioClip sheepReadyClip,lifeHuntingClip,looseClip;
 	void Awake ()
@@ -361,9 +361,9 @@ public class PlayerManager : MonoBehaviour
 		creator3.transform.localScale = new Vector2 (0f, 0f);
 		// The alpha trackers restart from each creator's current alpha, taken to the 0-255 scale of
 		// the slot targets, so the fades continue smoothly from where they are.
-		f1=creator1.GetComponent<Image> ().color.a*255;
-		f2=creator2.GetComponent<Image> ().color.a*255;
-		f3=creator3.GetComponent<Image>().color.a*255;
+		currentAlpha1=creator1.GetComponent<Image> ().color.a*255;
+		currentAlpha2=creator2.GetComponent<Image> ().color.a*255;
+		currentAlpha3=creator3.GetComponent<Image>().color.a*255;
 		current = null;
 	}
 
@@ -377,12 +377,12 @@ public class PlayerManager : MonoBehaviour
 		}
 		if (creator1.GetComponent<Image> ().color.a != alphaCreator1)
 		{
-			f1=Mathf.Lerp(f1, alphaCreator1, 10*Time.deltaTime);
+			currentAlpha1=Mathf.Lerp(currentAlpha1, alphaCreator1, 10*Time.deltaTime);
 			// Children get the same alpha so the whole creator fades as one. Every child must have
 			// an Image.
-			creator1.GetComponent<Image> ().color = new Color32(255,255,255,(byte)f1);
+			creator1.GetComponent<Image> ().color = new Color32(255,255,255,(byte)currentAlpha1);
 			for (int i = 0; i < creator1.transform.childCount; i++) {
-				creator1.transform.GetChild (i).GetComponent<Image> ().color = new Color32(255,255,255,(byte)f1);
+				creator1.transform.GetChild (i).GetComponent<Image> ().color = new Color32(255,255,255,(byte)currentAlpha1);
 			}
 		}
 		if (creator1.transform.localScale.x != sizeCreator1) {
@@ -400,10 +400,10 @@ public class PlayerManager : MonoBehaviour
 		}
 		if (creator2.GetComponent<Image> ().color.a != alphaCreator2)
 		{
-			f2=Mathf.Lerp(f2, alphaCreator2, 10*Time.deltaTime);
-			creator2.GetComponent<Image> ().color = new Color32(255,255,255,(byte)f2);
+			currentAlpha2=Mathf.Lerp(currentAlpha2, alphaCreator2, 10*Time.deltaTime);
+			creator2.GetComponent<Image> ().color = new Color32(255,255,255,(byte)currentAlpha2);
 			for (int i = 0; i < creator2.transform.childCount; i++) {
-				creator2.transform.GetChild (i).GetComponent<Image> ().color = new Color32(255,255,255,(byte)f2);
+				creator2.transform.GetChild (i).GetComponent<Image> ().color = new Color32(255,255,255,(byte)currentAlpha2);
 			}
 		}
 		// This check compares against sizeCreator1 but lerps towards sizeCreator2, so the lerp
@@ -423,10 +423,10 @@ public class PlayerManager : MonoBehaviour
 		}
 		if (creator3.GetComponent<Image> ().color.a != alphaCreator3)
 		{
-			f3=Mathf.Lerp(f3, alphaCreator3, 10*Time.deltaTime);
-			creator3.GetComponent<Image> ().color = new Color32(255,255,255,(byte)f3);
+			currentAlpha3=Mathf.Lerp(currentAlpha3, alphaCreator3, 10*Time.deltaTime);
+			creator3.GetComponent<Image> ().color = new Color32(255,255,255,(byte)currentAlpha3);
 			for (int i = 0; i < creator3.transform.childCount; i++) {
-				creator3.transform.GetChild (i).GetComponent<Image> ().color = new Color32(255,255,255,(byte)f3);
+				creator3.transform.GetChild (i).GetComponent<Image> ().color = new Color32(255,255,255,(byte)currentAlpha3);
 			}
 	
 		}
