@@ -15,7 +15,7 @@ public class UIManager : MonoBehaviour
     public Sprite[] emojiSprite;
     AudioSource au;
     int resumeState;
-    int go, gw;
+    int gameOverCount, gameWinCount;
 
     // Use this for initialization
     void Start()
@@ -121,10 +121,10 @@ public class UIManager : MonoBehaviour
     public void GameOver()
     {
         GameManager.mystate = GameManager.State.Loose;
-        go++;
+        gameOverCount++;
         // Ad only on the first loss per instance; a scene reload makes a new instance and resets
         // the count.
-        if (go == 1)
+        if (gameOverCount == 1)
         {
             AdsCotroller.ShowAds();
         }
@@ -136,8 +136,8 @@ public class UIManager : MonoBehaviour
     {
         
         GameManager.mystate = GameManager.State.Win;
-        gw++;
-        if (gw == 1)
+        gameWinCount++;
+        if (gameWinCount == 1)
         {
             AdsCotroller.ShowAds();
         }
